@@ -66,6 +66,7 @@ public class SimeonRepoV : Script
         Tick += TestMissionGTAV_Tick;
         this.KeyUp += TestMissionGTAV_KeyUp;
         this.KeyDown += TestMissionGTAV_KeyDown;
+        Aborted += SimeonRepoV_QuitActivated;
         vehicleModels = new VehicleHash[] {VehicleHash.Minivan, VehicleHash.Washington, VehicleHash.Vigero, VehicleHash.Blista, VehicleHash.Peyote, VehicleHash.Akuma,
                                                 VehicleHash.Baller, VehicleHash.RapidGT2, VehicleHash.Intruder, VehicleHash.Bullet, VehicleHash.Banshee, VehicleHash.F620,
                                                 VehicleHash.Comet2, VehicleHash.Coquette, VehicleHash.Infernus, VehicleHash.SabreGT, VehicleHash.Adder, VehicleHash.ZType};

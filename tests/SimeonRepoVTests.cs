@@ -228,6 +228,16 @@ public class SimeonRepoVTests
     }
 
     [Fact]
+    public void Job9_QuittingTheScriptEndsTheJob()
+    {
+        StartJob();
+        var car = Car;
+        script.Abort();
+        Tick();
+        Assert.False(car.Exists());
+    }
+
+    [Fact]
     public void TheStartButtonFollowsTheInputMode()
     {
         Tick();
