@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using GTA.Math;
-using GTA.Native;
 
 namespace GTA.Math
 {
