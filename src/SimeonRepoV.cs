@@ -35,6 +35,7 @@ public class SimeonRepoV : Script
     private Vector3[] spawnPoints;
     private Dictionary<VehicleHash, int> vehiclePrices;
     private PedHash[] pedModels;
+    private Random random = new Random();
 
     private IniFile file;
     private const string FILE_NAME = @"scripts\SimeonRepo.ini";
@@ -298,16 +299,16 @@ public class SimeonRepoV : Script
                     }
                 }
 
-                var currSpawnPoint = spawnPoints[new Random().Next(0, spawnPoints.Length)]; //Get a random spawnpoint
+                var currSpawnPoint = spawnPoints[random.Next(0, spawnPoints.Length)]; //Get a random spawnpoint
                 if (v != null) //Remove the old vehicle if it exists
                 {
                     v.Delete();
                 }
 
-                v = World.CreateVehicle(vehicleModels[new Random().Next(0, vehicleModels.Length)], currSpawnPoint); //Select a random model from the avaible models
+                v = World.CreateVehicle(vehicleModels[random.Next(0, vehicleModels.Length)], currSpawnPoint); //Select a random model from the avaible models
                 AddVehicleBlip(v);
                 createdVehicleBlip = true;
-                p = v.CreatePedOnSeat(VehicleSeat.Driver, pedModels[new Random().Next(0, pedModels.Length)]); //Select a random ped from the available ped models and create it
+                p = v.CreatePedOnSeat(VehicleSeat.Driver, pedModels[random.Next(0, pedModels.Length)]); //Select a random ped from the available ped models and create it
                 p.RelationshipGroup = (int)desiredRelationshipGroup;
                 p.Task.CruiseWithVehicle(v, PED_DRIVE_SPEED, (int)drivingStyle); //Set the ped to drive along with the vehicle at the the driving speed
                 // Simeon's blip is removed while the job runs. CleanUp resets createdSimeonBlip so
@@ -317,6 +318,7 @@ public class SimeonRepoV : Script
             catch (Exception e)
             {
                 UI.Notify("An error has occured. " + e.Message);
+                simeonBlip.Remove(); //Remove simeons blip as a spawn that works does, so CleanUp doesnt put back a second one
             }
             // This is set even when spawning threw, so the spawn is attempted only once per
             // mission.
@@ -325,7 +327,7 @@ public class SimeonRepoV : Script
 
         // A fail here only sets inMission false. The checks below still run for the rest of this
         // tick.
-        if (player.IsDead || v.Health <= 0 || (v.IsInWater && !v.IsDriveable)) //If we die or the vehicle gets destroyed
+        if (player.IsDead || v == null || p == null || v.Health <= 0 || (v.IsInWater && !v.IsDriveable)) //If we die, the spawn failed or the vehicle gets destroyed
         {
             UI.Notify("~r~Mission Failed.");
             EndMission(true);

@@ -349,6 +349,7 @@ namespace GTA
         public static readonly List<Entity> Entities = new List<Entity>();
         public static readonly List<Blip> Blips = new List<Blip>();
         public static int PedPoolSize = 256;
+        public static int VehiclePoolSize = 256;
 
         public static Blip CreateBlip(Vector3 position)
         {
@@ -359,6 +360,8 @@ namespace GTA
 
         public static Vehicle CreateVehicle(Model model, Vector3 position)
         {
+            if (Entities.OfType<Vehicle>().Count() >= VehiclePoolSize)
+                return null; // the game makes no vehicle when its pool is full
             var vehicle = new Vehicle(model, position);
             Entities.Add(vehicle);
             return vehicle;

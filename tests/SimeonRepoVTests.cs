@@ -33,6 +33,7 @@ public class SimeonRepoVTests
         World.Entities.Clear();
         World.Blips.Clear();
         World.PedPoolSize = 256;
+        World.VehiclePoolSize = 256;
         Game.Player = new Player();
         Game.Player.Character.Model = new Model(Michael);
         Game.Player.Character.Position = Away;
@@ -284,12 +285,18 @@ public class SimeonRepoVTests
         Assert.Equal(12000 - 30, Game.Player.Money);
     }
 
-    [Fact]
-    public void AFailedSpawnIsReported()
+    [Theory]
+    [InlineData(256, 0)]
+    [InlineData(0, 256)]
+    public void AFailedSpawnIsReportedAndEndsTheJob(int vehiclePool, int pedPool)
     {
-        World.PedPoolSize = 0;
+        World.VehiclePoolSize = vehiclePool;
+        World.PedPoolSize = pedPool;
         var lines = StartJob().Split('\n').Select(line => line.TrimEnd('\r')).ToList();
         Assert.Contains(lines, line => line.StartsWith("Notification: An error has occured. ") && line.Length > 36);
         Assert.Contains("Notification: An error has occured.", lines);
+        Tick();
+        Tick();
+        Assert.Equal("Simeon", World.Blips.Single().Name);
     }
 }
