@@ -592,7 +592,7 @@ public class SimeonRepoV : Script
                 blip.Remove();
             }
 
-            v.LockStatus = (VehicleLockStatus)PED_DRIVE_SPEED; //Set the vehicles locked status back to default?
+            v.LockStatus = (VehicleLockStatus)10; //Set the vehicles locked status back to default?
             v.IsDriveable = false;
             // After this the game may despawn the vehicle at any time, and this script no longer
             // manages it.
