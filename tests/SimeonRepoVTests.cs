@@ -81,13 +81,13 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job1_FirstLoadWritesTheSettingsFile()
+    public void FirstLoadWritesTheSettingsFile()
     {
         Assert.Matches(@"^\W*\[Saving\]\s+showIntroMessage\s*=\s*True\s*$", File.ReadAllText(iniPath));
     }
 
     [Fact]
-    public void Job2_TheIntroIsShownOnceAcrossLoads()
+    public void TheIntroIsShownOnceAcrossLoads()
     {
         var intro = Tick();
         Assert.Contains("Notification: (New Contact, Simeon)", intro);
@@ -103,7 +103,7 @@ public class SimeonRepoVTests
     [InlineData(Michael, BlipColor.Blue, "Michael, I know we have a bad past", true)]
     [InlineData(Franklin, BlipColor.Green, "Franklin, Franklin, Franklin. Long time no see.", false)]
     [InlineData(Trevor, (BlipColor)17, "Trevor, stop by the dealership.", true)]
-    public void Job3_SimeonsBlipAndGreetingFollowTheCharacter(int model, BlipColor color, string greeting, bool newContact)
+    public void SimeonsBlipAndGreetingFollowTheCharacter(int model, BlipColor color, string greeting, bool newContact)
     {
         Game.Player.Character.Model = new Model(model);
         var intro = Tick();
@@ -118,7 +118,7 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job4_ContextAtTheDealershipStartsTheJob()
+    public void ContextAtTheDealershipStartsTheJob()
     {
         Tick();
         Game.Player.Character.Position = Dealership;
@@ -138,7 +138,7 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job5_TheJobSendsThePlayerForACarAndBackToTheDealership()
+    public void TheJobSendsThePlayerForACarAndBackToTheDealership()
     {
         var near = World.CreateVehicle(VehicleHash.Adder, new Vector3(140, -1000, 27));
         var far = World.CreateVehicle(VehicleHash.Adder, new Vector3(160, -1000, 27));
@@ -175,7 +175,7 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job6_AStoppedCarAtTheDealershipPaysItsPriceLessDamage()
+    public void AStoppedCarAtTheDealershipPaysItsPriceLessDamage()
     {
         Game.Player.Money = 1000;
         StartJob();
@@ -195,7 +195,7 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job7_ADestroyedCarFailsAndACharacterSwitchAbortsWithoutPay()
+    public void ADestroyedCarFailsAndACharacterSwitchAbortsWithoutPay()
     {
         StartJob();
         Car.Health = 0;
@@ -210,7 +210,7 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job8_CleanUpReleasesTheCarAndBringsSimeonBack()
+    public void CleanUpReleasesTheCarAndBringsSimeonBack()
     {
         StartJob();
         var car = Car;
@@ -229,7 +229,7 @@ public class SimeonRepoVTests
     }
 
     [Fact]
-    public void Job9_QuittingTheScriptEndsTheJob()
+    public void QuittingTheScriptEndsTheJob()
     {
         StartJob();
         var car = Car;
